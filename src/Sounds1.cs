@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Sounds1 : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+	
+	public void CheerUp()
+	{
+	
+	}
+}
