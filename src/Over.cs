@@ -72,9 +72,9 @@ public class Over : MonoBehaviour
                 animComplete.SetTrigger("Show");
                 yield return new WaitForSeconds(1);
 
-                // Stars from the remaining time times 100: at least 8 gives three, above 4 two,
+                // Stars from the remaining time in tenths: at least 8 gives three, above 4 two,
                 // otherwise one.
-                float rm = tm.Reminder() * 100;
+                float rm = tm.Reminder() * 10;
 
                 int amount = 1;
                 if (rm >= 8)

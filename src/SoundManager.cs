@@ -21,6 +21,7 @@ public class SoundManager : MonoBehaviour {
 	
     public static void LoadSound()
     {
+        no = SoundState() ? 1 : 0;
     }
     public void FlipSound()
     {

@@ -89,10 +89,10 @@ public class TrackMaker : MonoBehaviour
     /// </summary>
     public void CreatePillor()
     {
-        // On the branch track this lays only a waypoint on the second track, with no pillar.
+        // On the branch track the pillar goes under the second track's new point.
         if (another)
         {
-            CreatePoint2();
+            CreatePillor2();
         }
         else
         {

@@ -20,8 +20,9 @@ public class User : MonoBehaviour {
 		if (GameState.isPlaying ()) {
 			horizontal = h.value;
 			speed=v.value;
-			// The target is the handle value less twice gravity, so v=1 and g=0.2 gives 0.6.
-			vTarget = v.value-g.value*2;
+			// The target is the handle value plus twice gravity, so a drop (g=0.2) with v=1 gives 1.4
+			// and a climb (g=-0.2) gives 0.6.
+			vTarget = v.value+g.value*2;
 			if (vertical>vTarget)
 			{
 				// vertical moves toward vTarget at 0.27 per second. The clamp stops it from
