@@ -115,7 +115,7 @@ public static class Scenes
         fireworks.AddComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = true;
         fireworks.AddComponent<CFX_Demo_Translate>();
         GameObject sparks = Make("Sparks", null, new Vector3(0, 15, 0));
-        sparks.AddComponent<ParticleSystem>();
+        sparks.AddComponent<ParticleSystem>().duration = 0.8f;
         sparks.AddComponent<CFX_AutoDestructShuriken>();
         sparks.AddComponent<CFX_Demo_RandomDir>();
         sparks.AddComponent<CFX_Demo_RandomDirectionTranslate>();
