@@ -85,9 +85,10 @@ public class JobTests : GameTest
         Lever.value = 1;
         Host.Run(0.2f);
         Assert.True(GameState.isPlaying());
-        Host.Run(4);
-        Assert.True(carts[0].index > 8);
-        Assert.InRange(User.vertical, 0.5f, 0.8f);
+        Host.Run(1);
+        Assert.True(User.vTarget < 0.9f && User.vertical > 0);
+        Assert.True(Host.RunUntil(() => carts[0].index == 18, 10));
+        Assert.True(User.vTarget > 1.1f);
         for (int i = 1; i < 3; i++)
             Assert.InRange(Vector3.Distance(carts[i - 1].transform.position, carts[i].transform.position), gap - 0.15f, gap + 0.15f);
         Assert.InRange(Find<Image>("TimerFill").fillAmount, 0.8f, 0.95f);
@@ -222,6 +223,7 @@ public class JobTests : GameTest
         var intent = (AndroidJavaObject)args[0];
         Assert.Contains(intent.calls, c => c.method == "setAction" && (string)c.args[0] == "android.intent.action.SEND");
         Assert.Contains(intent.calls, c => c.method == "putExtra" && (string)c.args[0] == "android.intent.extra.TEXT" && ((string)c.args[1]).Contains(Application.identifier));
+        Escape2.no = 1;
         share.Rate();
         Assert.Equal(1, PlayerPrefs.GetInt("feedback"));
         Assert.Contains(Application.identifier, Application.openedURLs.Last());
