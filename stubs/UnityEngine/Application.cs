@@ -10,7 +10,6 @@ namespace UnityEngine
         public static string identifier = "com.Company.ProductName";
         /// <summary>Every URL opened, in order.</summary>
         public static readonly List<string> openedURLs = new List<string>();
-        public static bool quitting;
 
         public static int loadedLevel => Host.sceneIndex;
         public static void LoadLevel(string name) => Host.LoadAtEndOfFrame(Host.IndexOf(name));
@@ -29,11 +28,7 @@ namespace UnityEngine
             Console.WriteLine("OpenURL " + url);
         }
 
-        public static void Quit()
-        {
-            quitting = true;
-            Console.WriteLine("Quit");
-        }
+        public static void Quit() => Console.WriteLine("Quit");
     }
 
     /// <summary>Its progress rises by a quarter each frame; the frame after it reaches 1 the scene switches.</summary>

@@ -97,7 +97,8 @@ namespace UnityEngine
             if (pendingScene >= 0) Switch(pendingScene);
         }
 
-        static List<MonoBehaviour> Live() => Object.FindObjectsOfType<MonoBehaviour>().ToList();
+        /// <summary>The behaviours on active objects, as they stand now.</summary>
+        static MonoBehaviour[] Live() => Object.FindObjectsOfType<MonoBehaviour>();
 
         static bool Runs(MonoBehaviour mb) => mb.enabled && mb.awoken && !mb.destroyed && mb.gameObject.activeInHierarchy;
 

@@ -13,10 +13,6 @@ namespace UnityStandardAssets.Cameras
 
         protected override void FollowTarget(float deltaTime)
         {
-            if (deltaTime <= 0)
-            {
-                return;
-            }
             transform.position = Vector3.Lerp(transform.position, m_Target.position, deltaTime * m_MoveSpeed);
             m_RollUp = Vector3.Lerp(m_RollUp, m_Target.up, deltaTime * m_RollSpeed).normalized;
             transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(m_Target.forward, m_RollUp), deltaTime * m_TurnSpeed);
