@@ -11,7 +11,7 @@ public class Coaster : MonoBehaviour
     private float dist;
 
     /// <summary>
-    /// Index of the waypoint being approached; starts at 1 so GetPrevious has a point 0 behind it.
+    /// Index of the waypoint being approached; starts at 1 so the point behind the cart is point 0.
     /// </summary>
     public int index = 1;
     public float speed = 8;
@@ -87,6 +87,8 @@ public class Coaster : MonoBehaviour
                             if (f < 0.2f)
                             {
                                 index--;
+                                // Like GetNextIndex, the main track loops back to its last point.
+                                if (!track && index < 0) index = wayPoints.childCount - 1;
                                 f = Vector3.Distance(transform.position, GetPrevious().position);
                             }
                             // The step is scaled by 1/f so travel is about speed * input per
@@ -147,6 +149,7 @@ public class Coaster : MonoBehaviour
                 if (f < 0.2f)
                 {
                     index--;
+                    if (!track && index < 0) index = wayPoints.childCount - 1;
                     f = Vector3.Distance(transform.position, GetPrevious().position);
                 }
                 // Unclamped, so a large gap can turn past the target rotation in one step.
@@ -310,7 +313,8 @@ public class Coaster : MonoBehaviour
                 }
             }
         }
-        return wayPoints.GetChild(index - 1);
+        // Behind point 0 of the looping main track is its last point.
+        return wayPoints.GetChild((index > 0 ? index : wayPoints.childCount) - 1);
     }
 
     Transform GetRunnerer()

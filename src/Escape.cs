@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Escape : MonoBehaviour {
     public UnityEngine.UI.Toggle go;
-	void FixedUpdate () {
+	void Update () {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             // Toggles the same switch that gates the builder's movement in TrackMaker, so Escape

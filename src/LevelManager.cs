@@ -129,7 +129,7 @@ public class LevelManager : MonoBehaviour
 
     public static void AddStar(int amount)
     {
-        PlayerPrefs.SetInt("Collection", CollectedStars() + amount);
+        PlayerPrefs.SetInt("Collection", PlayerPrefs.GetInt("Collection") + amount);
     }
 
 

@@ -167,7 +167,7 @@ public class TrackMaker : MonoBehaviour
         else
         {
             // Destroy takes effect at end of frame, so childCount - 1 below still finds the
-            // destroyed point; the builder returns to it, not to the one before.
+            // destroyed point; the builder returns to the one before it, childCount - 2.
             Destroy(wayPoints.transform.GetChild(wayPoints.transform.childCount - 1).gameObject);
 
             // Must stay in step with the waypoint count, one rail vertex per waypoint.
@@ -175,8 +175,10 @@ public class TrackMaker : MonoBehaviour
             rLine.positionCount--;
             dLine.positionCount--;
 
-            transform.position = wayPoints.transform.GetChild(wayPoints.transform.childCount - 1).position;
-            transform.rotation = wayPoints.transform.GetChild(wayPoints.transform.childCount - 1).rotation;
+            transform.position = wayPoints.transform.GetChild(Mathf.Max(wayPoints.transform.childCount - 2, 0)).position;
+            transform.rotation = wayPoints.transform.GetChild(Mathf.Max(wayPoints.transform.childCount - 2, 0)).rotation;
+            // As in OriginPath, so the next waypoint is dropped one unit on, not on the point returned to.
+            bake = transform.position;
         }
     }
 
@@ -188,8 +190,9 @@ public class TrackMaker : MonoBehaviour
         rLine2.positionCount--;
         dLine2.positionCount--;
 
-        transform.position = wayPoints2.transform.GetChild(wayPoints2.transform.childCount - 1).position;
-        transform.rotation = wayPoints2.transform.GetChild(wayPoints2.transform.childCount - 1).rotation;
+        transform.position = wayPoints2.transform.GetChild(Mathf.Max(wayPoints2.transform.childCount - 2, 0)).position;
+        transform.rotation = wayPoints2.transform.GetChild(Mathf.Max(wayPoints2.transform.childCount - 2, 0)).rotation;
+        bake = transform.position;
     }
 
     Vector3 bake;

@@ -368,13 +368,16 @@ public class JobTests : GameTest
         maker.Undo();
         Host.Frame();
         Assert.Equal((laid, laid), (branch.childCount, maker.line2.positionCount));
+        Assert.True(Vector3.Distance(branch.GetChild(laid - 1).position, maker.transform.position) < 1e-4f);
         Host.Press(KeyCode.B);
         Host.Frame();
         Assert.True(Vector3.Distance(fork, maker.transform.position) < 1e-4f);
+        Host.Run(1);
         int before = main.childCount;
         maker.Undo();
         Host.Frame();
         Assert.Equal(before - 1, main.childCount);
+        Assert.True(Vector3.Distance(main.GetChild(before - 2).position, maker.transform.position) < 1e-4f);
         Host.Press(KeyCode.Escape);
         Host.Frame();
         Assert.False(maker.go.isOn);

@@ -26,6 +26,9 @@ public class RuleTests : GameTest
         LevelManager.CurruntLevel = 10;
         LevelManager.Next();
         Assert.Equal((2, 1), (MapManager.index, LevelManager.CurruntLevel));
+        LevelManager.SaveRate(1);
+        LevelManager.SetRate(2);
+        Assert.Equal(4, PlayerPrefs.GetInt("Collection"));
     }
 
     [Theory]
@@ -96,6 +99,7 @@ public class RuleTests : GameTest
         StartLevel("Level13", 0);
         Host.Run(1);
         Assert.True(User.vertical < 0 && Engine.index < 5);
+        Assert.True(Host.RunUntil(() => Engine.index > 90, 5));
         Transform main = GameObject.Find("WayPoints").transform;
         for (int i = 0; i < 3; i++)
             Carts[i].Setup(new SavePoint.SaveData { savedIndex = 95 - i, savedPosition = main.GetChild(94 - i).position, savedRotation = main.GetChild(94 - i).rotation });

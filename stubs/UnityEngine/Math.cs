@@ -132,6 +132,7 @@ namespace UnityEngine
         public const float Rad2Deg = (float)(180 / Math.PI);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0, 1);
+        public static int Max(int a, int b) => a > b ? a : b;
     }
 
     public static class Random
