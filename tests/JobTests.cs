@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, each started from its scene with the player's input.
+// One test a job the game offers, each started from its scene with the player's input.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
